@@ -1,0 +1,8 @@
+namespace RALVELIX.Enumerations;
+
+public enum BpEmptyCalibrationStateEnum
+{
+    Normal,
+    Error,
+    Success
+}

@@ -1,0 +1,8 @@
+namespace RALVELIX.Enumerations;
+
+public enum BpFullCalibrationStateEnum
+{
+    Normal,
+    Error,
+    Success
+}

@@ -1,0 +1,7 @@
+namespace RALVELIX.Enumerations;
+public enum ConnectionStateEnum
+{
+    Idle,
+    Disconnected,
+    Connected
+}

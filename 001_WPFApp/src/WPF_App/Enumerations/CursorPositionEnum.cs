@@ -1,0 +1,6 @@
+namespace RALVELIX.Enumerations;
+public enum CursorPositionEnum
+{
+    In,
+    Out
+}

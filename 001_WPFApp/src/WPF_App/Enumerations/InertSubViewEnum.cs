@@ -1,0 +1,8 @@
+namespace RALVELIX.Enumerations;
+
+public enum InertSubViewEnum
+{
+    Values = default,
+    Settings = 1,
+    Report = 2
+}

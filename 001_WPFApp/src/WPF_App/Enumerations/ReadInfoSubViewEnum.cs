@@ -1,0 +1,6 @@
+namespace RALVELIX.Enumerations;
+
+public enum ReadInfoSubViewEnum
+{
+    Calibrate = default
+}

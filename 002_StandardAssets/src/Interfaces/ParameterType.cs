@@ -1,0 +1,9 @@
+namespace Zenvabex.Drivers.Core.Interfaces
+{
+    public enum ParameterType
+    {
+        Input,
+        Output,
+        InputOutput
+    }
+}

@@ -1,0 +1,9 @@
+namespace Zenvabex.Drivers.Core.Interfaces
+{
+    public enum ChannelType
+    {
+        AIChannel,
+        DIChannel,
+        DOChannel
+    }
+}

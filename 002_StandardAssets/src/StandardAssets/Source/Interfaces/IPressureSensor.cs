@@ -1,0 +1,7 @@
+namespace Zenvabex.Drivers.Core.Interfaces
+{
+    public interface IPressureSensor : ConnectionHandling.IConnection
+    {
+        double ReadPressure();
+    }
+}

@@ -1,0 +1,9 @@
+namespace Zenvabex.Drivers.Core.Interfaces
+{
+    public interface IReaderDevice
+    {
+        T ReadData<T>();
+
+        T ReadData<T>(IReadWriteParameters readParameters);
+    }
+}

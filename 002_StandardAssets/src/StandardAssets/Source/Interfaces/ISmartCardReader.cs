@@ -1,0 +1,7 @@
+namespace Zenvabex.Drivers.Core.Interfaces
+{
+    public interface ISmartCardReader : Core.Interfaces.ConnectionHandling.IConnection
+    {
+        string ReadTagId();
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace Zenvabex.Drivers.Core.Interfaces
+{
+    public interface ISupportPing
+    {
+        DateTime? Ping();
+    }
+}

@@ -1,0 +1,7 @@
+namespace Zenvabex.Drivers.Core.Interfaces
+{
+    public interface ITare
+    {
+        void Tare();
+    }
+}

@@ -1,0 +1,8 @@
+namespace Zenvabex.Drivers.Core.Model
+{
+    public enum CommandStatus
+    {
+        EXECUTED,
+        NOT_EXECUTED_OR_INVALID
+    }
+}

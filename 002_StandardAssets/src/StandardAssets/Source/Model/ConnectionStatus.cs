@@ -1,0 +1,8 @@
+namespace Zenvabex.Drivers.Core.Model
+{
+    public enum ConnectionStatus
+    {
+        Opened,
+        Closed
+    }
+}

@@ -1,0 +1,9 @@
+namespace Zenvabex.Drivers.Core.Model.Dimes
+{
+    public enum CalibrationTypeEnum
+    {
+        Undefined
+        , Full
+        , Empty
+    }
+}

@@ -1,0 +1,8 @@
+namespace Zenvabex.Drivers.Core.Model.Dimes
+{
+    public enum DimesModelEnum
+    {
+        Co2
+        , Inert
+    }
+}
