@@ -2,7 +2,6 @@ using Zenvabex.Drivers.Core.Common.ConnectionHandling;
 using Zenvabex.Drivers.Core.Interfaces.ConnectionHandling;
 using Zenvabex.Drivers.Core.Model;
 using Zenvabex.Drivers.CSTIC.DeviceAbstract;
-using Zenvabex.Drivers.CSTIC.Interfaces;
 using Zenvabex.Drivers.CSTIC.Models;
 using Zenvabex.Drivers.CSTIC.Models.Commands;
 using Zenvabex.Drivers.CSTIC.Models.Parsers;
@@ -278,7 +277,7 @@ namespace Zenvabex.Drivers.CSTIC.DeviceImplementation
             _serialPort.Open();
             Console.WriteLine("When open " + _serialPort.ReadExisting());
 
-            OnConnectionStatusChanged?.Invoke(this, ConnectionStatus.Connected);
+            OnConnectionStatusChanged?.Invoke(this, ConnectionStatus.Opened);
         }
 
         public void CloseConnection()

@@ -1,0 +1,6 @@
+namespace Zenvabex.Drivers.Core.Interfaces
+{
+    public interface IReadWriteParameters
+    {
+    }
+}

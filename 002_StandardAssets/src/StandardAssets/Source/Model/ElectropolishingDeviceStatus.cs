@@ -1,0 +1,6 @@
+namespace Zenvabex.Drivers.Core.Model
+{
+    public class ElectropolishingDeviceStatus
+    {
+    }
+}
