@@ -11,6 +11,7 @@ using CommunityToolkit.Mvvm.Input;
 using RALVELIX.Enumerations;
 using RALVELIX.Models;
 using RALVELIX.View.Dialogs;
+using Zenvabex.Drivers.Core.Common.ConnectionHandling;
 using Zenvabex.Drivers.Core.Model;
 using Zenvabex.Drivers.Core.Model.Dimes;
 using Zenvabex.Drivers.CSTIC.DeviceImplementation;
@@ -286,7 +287,7 @@ public class CalibrationViewModel : ObservableRecipient
     private bool _isLevelVisible;
     private DimesMemoryMessage _lastCalibration = null!;
     private ObservableCollection<string> _portComList = null!;
-    private string _portCom = null!;
+    private string _portCom = Properties.Settings.Default.DimesCo2Port;
     private bool _isConnected;
     private bool _fullCalibrationEnabled;
 
@@ -824,7 +825,7 @@ public class CalibrationViewModel : ObservableRecipient
         }
 
         _cstic.SetUserAdjustments();
-        var relativePermittivity = _cstic.SetCalculatedRelativePermitivity()!.Value;
+        var relativePermittivity = _cstic.SetCalculatedRelativePermitivity();
 
         // Validation data
         var triesRpValidation = 0;
@@ -1142,7 +1143,7 @@ public class CalibrationViewModel : ObservableRecipient
                         {
                             if (_calibrationData.EffectiveLength != _calibrationData.Length)
                             {
-                                var relativePermittivity = _cstic?.SetCalculatedRelativePermitivity()!.Value;
+                                var relativePermittivity = _cstic?.SetCalculatedRelativePermitivity();
                                 _cstic?.SetCalculatedHighUserReferenceExternalSettings(relativePermittivity!.Value,
                                     _calibrationData.Length, _calibrationData.EffectiveLength);
                             }

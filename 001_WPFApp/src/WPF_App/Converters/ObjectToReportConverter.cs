@@ -39,7 +39,7 @@ public class ObjectToReportConverter : IValueConverter
 
                 //Filter the calibration history and find all ITER calibration
 
-                (from message in vm.Co2CalibrationHistoryCollection where message.CalibrationType is CalibrationTypeEnum.Iter select message)
+                (from message in vm.Co2CalibrationHistoryCollection where message.CalibrationType is CalibrationTypeEnum.Empty select message)
                     .ToList()
                     .ForEach(x =>
                     {

@@ -1,0 +1,7 @@
+using System.Windows;
+
+namespace RALVELIX;
+
+public partial class App : Application
+{
+}
