@@ -11,11 +11,11 @@ public class MmToUnitConverter : IValueConverter
     {
         if (value is double mmValue)
         {
-            return IsImperial() ? Math.Round(mmValue / 25.4, 2) : mmValue; 		
+            return System.Convert.ChangeType(IsImperial() ? Math.Round(mmValue / 25.4, 2) : mmValue, targetType);
         }
         if (value is int mmIntValue)
         {
-            return IsImperial() ? Math.Round(mmIntValue / 25.4, 2) : mmIntValue;
+            return System.Convert.ChangeType(IsImperial() ? Math.Round(mmIntValue / 25.4, 2) : mmIntValue, targetType);
         }
         return value;
     }
@@ -24,11 +24,11 @@ public class MmToUnitConverter : IValueConverter
     {
         if (value is double unitValue)
         {
-            return IsImperial() ? Math.Round(unitValue * 25.4, 2) : unitValue;
+            return System.Convert.ChangeType(IsImperial() ? Math.Round(unitValue * 25.4, 2) : unitValue, targetType);
         }		
         if (double.TryParse(value?.ToString(), out double parsedValue))
         {
-            return IsImperial() ? Math.Round(parsedValue * 25.4, 2) : parsedValue;
+            return System.Convert.ChangeType(IsImperial() ? Math.Round(parsedValue * 25.4, 2) : parsedValue, targetType);
         }
         return value;
     }
