@@ -34,18 +34,30 @@ public class CoreExtensionsTests
     }
 
     [Fact]
-    public void CollectionAssertions_RejectNullsDuplicatesAndMissingValues()
+    public void AssertHasNoNulls_PassesValuesAndRejectsANullOrAMissingCollection()
     {
         new[] { "a", "b" }.AssertHasNoNulls();
-        new[] { "a", "b" }.AssertHasDuplicateValues();
-        new[] { "a", "b", "c" }.AssertContainsValues(new[] { "c", "a" });
 
         var nulls = Assert.Throws<Exception>(() => new[] { "a", null }.AssertHasNoNulls());
         Assert.Equal("The collection cannot contain null values.", nulls.Message);
         var nullCollection = Assert.Throws<ArgumentException>(() => ((string[])null).AssertHasNoNulls());
         Assert.Equal("The argument enumerable cannot be null.", nullCollection.Message);
+    }
+
+    [Fact]
+    public void AssertHasDuplicateValues_PassesDistinctValuesAndNamesTheDuplicates()
+    {
+        new[] { "a", "b" }.AssertHasDuplicateValues();
+
         var duplicates = Assert.Throws<Exception>(() => new[] { "a", "b", "a" }.AssertHasDuplicateValues());
         Assert.Equal("The array contains duplicate values: a", duplicates.Message);
+    }
+
+    [Fact]
+    public void AssertContainsValues_PassesKnownTargetsAndNamesTheMissingOnes()
+    {
+        new[] { "a", "b", "c" }.AssertContainsValues(new[] { "c", "a" });
+
         var missing = Assert.Throws<Exception>(() => new[] { "a", "b" }.AssertContainsValues(new[] { "b", "x", "y" }));
         Assert.Equal("The collection String[] does not contain the values: x, y", missing.Message);
     }
