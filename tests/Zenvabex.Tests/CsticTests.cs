@@ -200,12 +200,7 @@ public sealed class CsticTests : IDisposable
     [Fact]
     public void Parsers_RejectWrongLengthWrongCodeAndBadChecksum()
     {
-        var level = new ReadActualCRatioCommand { SerialNumber = CsticDevice.SerialNumber }.GetRawCommand();
-        level[0] = (byte)'R';
-        level[1] = (byte)'L';
-        var checksum = Zenvabex.Drivers.CSTIC.Helpers.ChecksumHelper.ComputeChecksum(level.Take(6).ToArray());
-        level[6] = (byte)(checksum >> 8);
-        level[7] = (byte)checksum;
+        var level = WithCode("RL", new ReadActualCRatioCommand { SerialNumber = CsticDevice.SerialNumber }.GetRawCommand());
         Assert.Equal(CsticDevice.SerialNumber, new DeviceLevelStatusParser().Parse(level.ToList()).SerialNumber);
 
         var parser = new DeviceLevelStatusParser();
@@ -222,12 +217,18 @@ public sealed class CsticTests : IDisposable
         Assert.Contains("bad command mirror checksum", Assert.Throws<Exception>(() => wordParser.Parse(badAnswer)).Message);
 
         var sensor = new ReadSensorDataCommand { SerialNumber = CsticDevice.SerialNumber }.GetRawCommand();
-        var text = new WriteStringCommand { String = "no sensor data", SerialNumber = CsticDevice.SerialNumber }.GetRawCommand();
-        text[0] = (byte)'R';
-        text[1] = (byte)'T';
-        checksum = Zenvabex.Drivers.CSTIC.Helpers.ChecksumHelper.ComputeChecksum(text.Take(44).ToArray());
-        text[44] = (byte)(checksum >> 8);
-        text[45] = (byte)checksum;
+        var text = WithCode("RT", new WriteStringCommand { String = "no sensor data", SerialNumber = CsticDevice.SerialNumber }.GetRawCommand());
         Assert.Contains("impossible to parse sensor data string", Assert.Throws<Exception>(() => new ReadSensorDataParser().Parse(sensor.Concat(text).ToList())).Message);
+    }
+
+    // A command's frame under another code, its checksum made anew.
+    private static byte[] WithCode(string code, byte[] frame)
+    {
+        frame[0] = (byte)code[0];
+        frame[1] = (byte)code[1];
+        var checksum = Zenvabex.Drivers.CSTIC.Helpers.ChecksumHelper.ComputeChecksum(frame.Take(frame.Length - 2).ToArray());
+        frame[^2] = (byte)(checksum >> 8);
+        frame[^1] = (byte)checksum;
+        return frame;
     }
 }
