@@ -68,6 +68,9 @@ public sealed class CsticTests : IDisposable
         _cstic.WriteSpecificData(2.5M, 1);
         _cstic.WriteSpecificData(700, 3);
         Assert.Equal(new SensorData { Length = 700, EffectiveLength = 550, Capacitance = 130.5M, RelativePermitivity = 2.5M, Delta = 0.2M }, _cstic.GetSensorData());
+
+        _device.SensorData = "no sensor data";
+        Assert.Contains("impossible to parse sensor data string", Assert.Throws<Exception>(() => _cstic.WriteSpecificData(2.5M, 1)).Message);
     }
 
     [Fact]
@@ -81,6 +84,9 @@ public sealed class CsticTests : IDisposable
         var error = Assert.Throws<ArgumentException>(() => _cstic.WriteString(new string('x', 41)));
         Assert.Equal("String length cannot exceed 40 characters", error.Message);
         Assert.Equal("PN-2041 Tank B, north side", _cstic.GetString());
+
+        _cstic.WriteString("");
+        Assert.Equal("", _cstic.GetString());
     }
 
     [Fact]
@@ -134,7 +140,7 @@ public sealed class CsticTests : IDisposable
     }
 
     [Fact]
-    public void HighUserReference_IsSetThenTakenIntoUse_OrCalculatedFromExternalSettings()
+    public void HighUserReference_IsSetThenTakenIntoUse_OrCalculatedFromItsOwnOrExternalSettings()
     {
         _cstic.SetHighUserReference(20000);
         Assert.Equal((18480, 20000), (_cstic.GetCalibrationData().FullLevelRCx, _cstic.GetCalibrationData().FullLevelUserRCx));
@@ -146,6 +152,10 @@ public sealed class CsticTests : IDisposable
         // Empty capacity 120 pF, times (250 / 500) * (2 - 1) + 1 = 1.5: 180 pF, RCx 18000.
         _cstic.SetCalculatedHighUserReferenceExternalSettings(2M, 500, 250);
         Assert.Equal(18000, _cstic.GetCalibrationData().FullLevelUserRCx);
+
+        // From the sensor's own settings: empty OEM capacity 120 pF, times 1.54: 184.8 pF, RCx 18480.
+        _cstic.SetCalculatedHighUserReference();
+        Assert.Equal(18480, _cstic.GetCalibrationData().FullLevelUserRCx);
     }
 
     [Fact]
@@ -160,17 +170,17 @@ public sealed class CsticTests : IDisposable
     }
 
     [Fact]
-    public void OemUserReferences_AreAdjustedByAPercentageOfTheEmptyCapacity_WithinPlusOrMinus100()
+    public void OemUserReferences_AreAdjustedByAPercentageOfTheirCapacity_WithinPlusOrMinus100()
     {
         // Empty capacity 120 pF + 10 %: 132 pF, RCx 13200.
         _cstic.AdjustLowOemUserReference(10);
         var calibration = _cstic.GetCalibrationData();
         Assert.Equal((13200, 13200), (calibration.EmptyLevelRCx, calibration.EmptyLevelUserRCx));
 
-        // Full capacity 184.8 pF + 10 % of the empty capacity: 196.8 pF, RCx 19680.
+        // Full capacity 184.8 pF + 10 %: 203.28 pF, RCx 20328.
         _cstic.AdjustHighOemUserReference(10);
         calibration = _cstic.GetCalibrationData();
-        Assert.Equal((19680, 19680), (calibration.FullLevelRCx, calibration.FullLevelUserRCx));
+        Assert.Equal((20328, 20328), (calibration.FullLevelRCx, calibration.FullLevelUserRCx));
 
         var low = Assert.Throws<ArgumentException>(() => _cstic.AdjustLowOemUserReference(100.5));
         Assert.Equal("Argument must be between -100 and 100", low.Message);

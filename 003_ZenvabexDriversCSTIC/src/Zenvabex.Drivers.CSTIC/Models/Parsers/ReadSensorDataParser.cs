@@ -60,7 +60,7 @@ namespace Zenvabex.Drivers.CSTIC.Models.Parsers
             // Sensor data string is read from third byte until end of sensor data string
             var sensorDataStringList = secondMessageBytes.GetRange(2, secondMessageBytes.Count - 2);
             var emptyByteIndex = sensorDataStringList.IndexOf(0);
-            if (emptyByteIndex > 0)
+            if (emptyByteIndex >= 0)
             {
                 sensorDataStringList = sensorDataStringList.GetRange(0, emptyByteIndex);
             }

@@ -59,7 +59,7 @@ namespace Zenvabex.Drivers.CSTIC.Models.Parsers
             // Tranmitter user data is read from third byte until end of user data string
             var userDataList = secondMessageBytes.GetRange(2, secondMessageBytes.Count - 2);
             var emptyByteIndex = userDataList.IndexOf(0);
-            if (emptyByteIndex > 0)
+            if (emptyByteIndex >= 0)
             {
                 userDataList = userDataList.GetRange(0, emptyByteIndex);
             }

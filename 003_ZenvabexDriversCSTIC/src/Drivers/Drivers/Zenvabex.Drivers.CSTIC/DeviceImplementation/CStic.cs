@@ -476,7 +476,7 @@ namespace Zenvabex.Drivers.CSTIC.DeviceImplementation
 
                 decimal fullLevelCapacityRCx = (calibrationData.FullLevelRCx - lowRCx) / rcxRange * capacityRange + lowCapacity;
                 // Calculate current capacitance using calibration data
-                decimal fulllCapacityRCx = fullLevelCapacityRCx + (decimal)(percentage / 100.0) * _lowLevelCapacitanceValue;
+                decimal fulllCapacityRCx = fullLevelCapacityRCx + (decimal)(percentage / 100.0) * fullLevelCapacityRCx;
 
                 // Calculate the adjusted RCx using the linear relationship
                 decimal adjustedRCx = ((fulllCapacityRCx - lowCapacity) / capacityRange * rcxRange) + lowRCx;
@@ -644,6 +644,11 @@ namespace Zenvabex.Drivers.CSTIC.DeviceImplementation
                 DeviceLevelStatus level = ReadLevelInternal();
                 Thread.Sleep(20);
                 CalibrationMemorySection calibrationMemorySection = ReadCalibrationMemorySectionInternal(level.SerialNumber);
+                decimal rcxRange = (decimal)(calibrationData.HighCalibrationCapacityRCx - calibrationData.LowCalibrationCapacityRCx);
+                decimal capacityRange = (decimal)(calibrationData.HighCalibrationCapacity - calibrationData.LowCalibrationCapacity);
+                decimal fullCapacityRCx = ((decimal)calibrationMemorySection.LowLevelOemRCx - (decimal)calibrationData.LowCalibrationCapacityRCx) / rcxRange * capacityRange + (decimal)calibrationData.LowCalibrationCapacity;
+                decimal capacitance = ((decimal)sensorData.EffectiveLength / (decimal)sensorData.Length) * (sensorData.RelativePermitivity - 1M) + 1M;
+                _fullLevelRCx = ((fullCapacityRCx * capacitance - (decimal)calibrationData.LowCalibrationCapacity) / capacityRange) * rcxRange + (decimal)calibrationData.LowCalibrationCapacityRCx;
                 _serialPort.RtsEnable = false;
                 Thread.Sleep(50);
                 _serialPort.ReadExisting();
@@ -1341,6 +1346,7 @@ namespace Zenvabex.Drivers.CSTIC.DeviceImplementation
             }
             catch (Exception)
             {
+                throw;
             }
         }
 
