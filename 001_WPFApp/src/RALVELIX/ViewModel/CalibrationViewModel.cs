@@ -569,6 +569,7 @@ public class CalibrationViewModel : ObservableRecipient
         _cstic.Dispose();
         _cstic = null;
 
+        _isConnected = false;
         ConnectionState = ConnectionStateEnum.Disconnected;
     }
 
@@ -1374,7 +1375,7 @@ public class CalibrationViewModel : ObservableRecipient
         IsLoading = true;
         ShowLoadingDialog();
 
-        await Task.Factory.StartNew(() =>
+        var adjusted = await Task.Factory.StartNew(() =>
         {
             try
             {
@@ -1384,14 +1385,19 @@ public class CalibrationViewModel : ObservableRecipient
 
                 ReadDevice();
                 AdjustedLevel = _data.Level;
+                return true;
             }
             catch (Exception e)
             {
                 MessageBox.Show(e.Message, "Error", MessageBoxButton.OK, MessageBoxImage.Error);
+                return false;
             }
         });
-        SuccessDialogDetail = "Level adjustment completed!";
-        ShowSuccessDialog();
+        if (adjusted)
+        {
+            SuccessDialogDetail = "Level adjustment completed!";
+            ShowSuccessDialog();
+        }
         IsLoading = false;
         CloseLoadingDialog();
     }

@@ -31,8 +31,8 @@ public class ObjectToReportConverter : IValueConverter
         {
             #region CO2
 
-            //Recognize weather the calibration history is empty or not
-            if (vm?.Co2CalibrationHistoryCollection.Count != 0)
+            //An empty calibration history still gives the device information, with empty lists
+            if (vm.Co2CalibrationHistoryCollection != null)
             {
                 //Create the empty iter calibration history list
                 var myEmptyList = new List();
