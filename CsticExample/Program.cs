@@ -3,7 +3,7 @@ using Zenvabex.Drivers.Core.Common.ConnectionHandling;
 using Zenvabex.Drivers.CSTIC.DeviceImplementation;
 
 // Connects to a CSTIC sensor on the port given, prints what it reads and closes.
-// Usage: dotnet run --project 003_ZenvabexDriversCSTIC/example -- PORT
+// Usage: dotnet run --project CsticExample -- PORT
 if (args.Length != 1)
 {
     Console.WriteLine("Usage: CsticExample PORT");
