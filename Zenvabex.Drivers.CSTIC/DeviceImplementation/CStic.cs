@@ -47,17 +47,15 @@ namespace Zenvabex.Drivers.CSTIC.DeviceImplementation
             if (string.IsNullOrEmpty(parameters.PortCom))
                 throw new Exception("No COM port indicated");
 
-            var MySerialPort = new SerialPort(parameters.PortCom)
+            _serialPort = new SerialPort(parameters.PortCom)
             {
                 ReadTimeout = 3000
             };
-            MySerialPort.BaudRate = parameters.Baudrate ?? 4800;
-            MySerialPort.WriteTimeout = 3000;
-            MySerialPort.DataBits = parameters.DataBits ?? 8;
-            MySerialPort.Parity = (System.IO.Ports.Parity?)parameters.Parity ?? System.IO.Ports.Parity.None;
-            MySerialPort.StopBits = (System.IO.Ports.StopBits?)parameters.StopBits ?? System.IO.Ports.StopBits.One;
-
-            _serialPort = MySerialPort;
+            _serialPort.BaudRate = parameters.Baudrate ?? 4800;
+            _serialPort.WriteTimeout = 3000;
+            _serialPort.DataBits = parameters.DataBits ?? 8;
+            _serialPort.Parity = (System.IO.Ports.Parity?)parameters.Parity ?? System.IO.Ports.Parity.None;
+            _serialPort.StopBits = (System.IO.Ports.StopBits?)parameters.StopBits ?? System.IO.Ports.StopBits.One;
         }
 
         #endregion Constructor
@@ -142,7 +140,7 @@ namespace Zenvabex.Drivers.CSTIC.DeviceImplementation
                 bytesAnswer.Add((byte)_serialPort.ReadByte());
             }
 
-            var parsedResponse = parser.Parse(bytesAnswer);
+            parser.Parse(bytesAnswer);
         }
 
         private void SetWriteUserAddressInternal(ushort serialNumber, ushort address)
@@ -178,7 +176,7 @@ namespace Zenvabex.Drivers.CSTIC.DeviceImplementation
                 bytesAnswer.Add((byte)_serialPort.ReadByte());
             }
 
-            var parsedResponse = parser.Parse(bytesAnswer);
+            parser.Parse(bytesAnswer);
         }
 
         private void WriteWordInternal(ushort serialNumber, ushort wordToWrite)
@@ -418,10 +416,10 @@ namespace Zenvabex.Drivers.CSTIC.DeviceImplementation
 
                 _lowLevelCapacitanceValue = (calibrationData.EmptyLevelRCx - lowRCx) / rcxRange * capacityRange + lowCapacity;
                 // Calculate current capacitance using calibration data
-                decimal currentCapacityRCx = _lowLevelCapacitanceValue + (decimal)(percentage / 100.0) * _lowLevelCapacitanceValue;
+                decimal adjustedCapacity = _lowLevelCapacitanceValue + (decimal)(percentage / 100.0) * _lowLevelCapacitanceValue;
 
                 // Calculate the adjusted RCx using the linear relationship
-                decimal adjustedRCx = ((currentCapacityRCx - lowCapacity) / capacityRange * rcxRange) + lowRCx;
+                decimal adjustedRCx = ((adjustedCapacity - lowCapacity) / capacityRange * rcxRange) + lowRCx;
 
                 // Clamp adjusted RCx to valid range (0-65535 for ushort)
                 if (adjustedRCx < 0m) adjustedRCx = 0m;
@@ -429,21 +427,21 @@ namespace Zenvabex.Drivers.CSTIC.DeviceImplementation
 
                 _serialPort.ReadExisting();
                 _serialPort.RtsEnable = true;
-                DeviceLevelStatus status1 = ReadLevelInternal();
+                DeviceLevelStatus deviceLevelStatus = ReadLevelInternal();
                 Thread.Sleep(20);
-                SetWriteAddressInternal(status1.SerialNumber, 0x09);
+                SetWriteAddressInternal(deviceLevelStatus.SerialNumber, 0x09);
                 Thread.Sleep(50);
-                WriteWordInternal(status1.SerialNumber, (ushort)Math.Round(adjustedRCx));
+                WriteWordInternal(deviceLevelStatus.SerialNumber, (ushort)Math.Round(adjustedRCx));
                 Thread.Sleep(100);
                 _serialPort.RtsEnable = false;
                 Thread.Sleep(50);
                 _serialPort.ReadExisting();
                 _serialPort.RtsEnable = true;
-                status1 = ReadLevelInternal();
+                deviceLevelStatus = ReadLevelInternal();
                 Thread.Sleep(20);
-                SetWriteAddressInternal(status1.SerialNumber, 0x0B);
+                SetWriteAddressInternal(deviceLevelStatus.SerialNumber, 0x0B);
                 Thread.Sleep(50);
-                WriteWordInternal(status1.SerialNumber, (ushort)Math.Round(adjustedRCx));
+                WriteWordInternal(deviceLevelStatus.SerialNumber, (ushort)Math.Round(adjustedRCx));
             }
             finally
             {
@@ -474,12 +472,12 @@ namespace Zenvabex.Drivers.CSTIC.DeviceImplementation
                 }
 
 
-                decimal fullLevelCapacityRCx = (calibrationData.FullLevelRCx - lowRCx) / rcxRange * capacityRange + lowCapacity;
+                decimal fullLevelCapacity = (calibrationData.FullLevelRCx - lowRCx) / rcxRange * capacityRange + lowCapacity;
                 // Calculate current capacitance using calibration data
-                decimal fulllCapacityRCx = fullLevelCapacityRCx + (decimal)(percentage / 100.0) * fullLevelCapacityRCx;
+                decimal adjustedCapacity = fullLevelCapacity + (decimal)(percentage / 100.0) * fullLevelCapacity;
 
                 // Calculate the adjusted RCx using the linear relationship
-                decimal adjustedRCx = ((fulllCapacityRCx - lowCapacity) / capacityRange * rcxRange) + lowRCx;
+                decimal adjustedRCx = ((adjustedCapacity - lowCapacity) / capacityRange * rcxRange) + lowRCx;
 
                 // Clamp adjusted RCx to valid range (0-65535 for ushort)
                 if (adjustedRCx < 0m) adjustedRCx = 0m;
@@ -487,21 +485,21 @@ namespace Zenvabex.Drivers.CSTIC.DeviceImplementation
 
                 _serialPort.ReadExisting();
                 _serialPort.RtsEnable = true;
-                DeviceLevelStatus status1 = ReadLevelInternal();
+                DeviceLevelStatus deviceLevelStatus = ReadLevelInternal();
                 Thread.Sleep(20);
-                SetWriteAddressInternal(status1.SerialNumber, 0x0A);
+                SetWriteAddressInternal(deviceLevelStatus.SerialNumber, 0x0A);
                 Thread.Sleep(50);
-                WriteWordInternal(status1.SerialNumber, (ushort)Math.Round(adjustedRCx));
+                WriteWordInternal(deviceLevelStatus.SerialNumber, (ushort)Math.Round(adjustedRCx));
                 Thread.Sleep(100);
                 _serialPort.RtsEnable = false;
                 Thread.Sleep(50);
                 _serialPort.ReadExisting();
                 _serialPort.RtsEnable = true;
-                status1 = ReadLevelInternal();
+                deviceLevelStatus = ReadLevelInternal();
                 Thread.Sleep(20);
-                SetWriteAddressInternal(status1.SerialNumber, 0x0C);
+                SetWriteAddressInternal(deviceLevelStatus.SerialNumber, 0x0C);
                 Thread.Sleep(50);
-                WriteWordInternal(status1.SerialNumber, (ushort)Math.Round(adjustedRCx));
+                WriteWordInternal(deviceLevelStatus.SerialNumber, (ushort)Math.Round(adjustedRCx));
             }
             finally
             {
@@ -602,8 +600,8 @@ namespace Zenvabex.Drivers.CSTIC.DeviceImplementation
                 CalibrationMemorySection calibrationMemorySection = ReadCalibrationMemorySectionInternal(level.SerialNumber);
 
                 // Convert decimal intermediates properly
-                decimal rcxRange = (decimal)(calibrationData.HighCalibrationCapacityRCx - calibrationData.LowCalibrationCapacityRCx);
-                decimal capacityRange = (decimal)(calibrationData.HighCalibrationCapacity - calibrationData.LowCalibrationCapacity);
+                decimal rcxRange = calibrationData.HighCalibrationCapacityRCx - calibrationData.LowCalibrationCapacityRCx;
+                decimal capacityRange = calibrationData.HighCalibrationCapacity - calibrationData.LowCalibrationCapacity;
 
                 if (rcxRange == 0 || capacityRange == 0)
                     throw new InvalidOperationException("Invalid calibration data: capacitance or RCx range is zero.");
@@ -611,9 +609,9 @@ namespace Zenvabex.Drivers.CSTIC.DeviceImplementation
                 if (sensorData.Length == 0)
                     throw new InvalidOperationException("Invalid sensor data: sensor length is zero.");
 
-                decimal fullCapacityRCx = ((decimal)calibrationMemorySection.LowLevelOemRCx - (decimal)calibrationData.LowCalibrationCapacityRCx) / rcxRange * capacityRange + (decimal)calibrationData.LowCalibrationCapacity;
-                decimal capacitance = ((decimal)sensorData.EffectiveLength / (decimal)sensorData.Length) * (sensorData.RelativePermitivity - 1M) + 1M;
-                _fullLevelRCx = ((fullCapacityRCx * capacitance - (decimal)calibrationData.LowCalibrationCapacity) / capacityRange) * rcxRange + (decimal)calibrationData.LowCalibrationCapacityRCx;
+                decimal emptyLevelCapacity = (calibrationMemorySection.LowLevelOemRCx - calibrationData.LowCalibrationCapacityRCx) / rcxRange * capacityRange + calibrationData.LowCalibrationCapacity;
+                decimal capacitance = ((decimal)sensorData.EffectiveLength / sensorData.Length) * (sensorData.RelativePermitivity - 1M) + 1M;
+                _fullLevelRCx = ((emptyLevelCapacity * capacitance - calibrationData.LowCalibrationCapacity) / capacityRange) * rcxRange + calibrationData.LowCalibrationCapacityRCx;
 
                 _serialPort.RtsEnable = false;
                 Thread.Sleep(50);
@@ -644,11 +642,11 @@ namespace Zenvabex.Drivers.CSTIC.DeviceImplementation
                 DeviceLevelStatus level = ReadLevelInternal();
                 Thread.Sleep(20);
                 CalibrationMemorySection calibrationMemorySection = ReadCalibrationMemorySectionInternal(level.SerialNumber);
-                decimal rcxRange = (decimal)(calibrationData.HighCalibrationCapacityRCx - calibrationData.LowCalibrationCapacityRCx);
-                decimal capacityRange = (decimal)(calibrationData.HighCalibrationCapacity - calibrationData.LowCalibrationCapacity);
-                decimal fullCapacityRCx = ((decimal)calibrationMemorySection.LowLevelOemRCx - (decimal)calibrationData.LowCalibrationCapacityRCx) / rcxRange * capacityRange + (decimal)calibrationData.LowCalibrationCapacity;
-                decimal capacitance = ((decimal)sensorData.EffectiveLength / (decimal)sensorData.Length) * (sensorData.RelativePermitivity - 1M) + 1M;
-                _fullLevelRCx = ((fullCapacityRCx * capacitance - (decimal)calibrationData.LowCalibrationCapacity) / capacityRange) * rcxRange + (decimal)calibrationData.LowCalibrationCapacityRCx;
+                decimal rcxRange = calibrationData.HighCalibrationCapacityRCx - calibrationData.LowCalibrationCapacityRCx;
+                decimal capacityRange = calibrationData.HighCalibrationCapacity - calibrationData.LowCalibrationCapacity;
+                decimal emptyLevelCapacity = (calibrationMemorySection.LowLevelOemRCx - calibrationData.LowCalibrationCapacityRCx) / rcxRange * capacityRange + calibrationData.LowCalibrationCapacity;
+                decimal capacitance = ((decimal)sensorData.EffectiveLength / sensorData.Length) * (sensorData.RelativePermitivity - 1M) + 1M;
+                _fullLevelRCx = ((emptyLevelCapacity * capacitance - calibrationData.LowCalibrationCapacity) / capacityRange) * rcxRange + calibrationData.LowCalibrationCapacityRCx;
                 _serialPort.RtsEnable = false;
                 Thread.Sleep(50);
                 _serialPort.ReadExisting();
@@ -678,9 +676,9 @@ namespace Zenvabex.Drivers.CSTIC.DeviceImplementation
                 DeviceLevelStatus level = ReadLevelInternal();
                 Thread.Sleep(20);
                 CalibrationMemorySection calibrationMemorySection = ReadCalibrationMemorySectionInternal(level.SerialNumber);
-                decimal fullCapacityRCx = ((decimal)calibrationMemorySection.CurrentlyInUseLowLevelUserRCx - (decimal)calibrationData.LowCalibrationCapacityRCx) / (decimal)(calibrationData.HighCalibrationCapacityRCx - calibrationData.LowCalibrationCapacityRCx) * (decimal)(calibrationData.HighCalibrationCapacity - calibrationData.LowCalibrationCapacity) + (decimal)calibrationData.LowCalibrationCapacity;
-                decimal capacitance = ((decimal)effectiveLength / (decimal)length) * (relativePermitivity - 1M) + 1M;
-                decimal RCx = (fullCapacityRCx * capacitance - (decimal)calibrationData.LowCalibrationCapacity) / (decimal)(calibrationData.HighCalibrationCapacity - calibrationData.LowCalibrationCapacity) * (decimal)(calibrationData.HighCalibrationCapacityRCx - calibrationData.LowCalibrationCapacityRCx) + (decimal)calibrationData.LowCalibrationCapacityRCx;
+                decimal emptyLevelCapacity = (calibrationMemorySection.CurrentlyInUseLowLevelUserRCx - calibrationData.LowCalibrationCapacityRCx) / (decimal)(calibrationData.HighCalibrationCapacityRCx - calibrationData.LowCalibrationCapacityRCx) * (calibrationData.HighCalibrationCapacity - calibrationData.LowCalibrationCapacity) + calibrationData.LowCalibrationCapacity;
+                decimal capacitance = ((decimal)effectiveLength / length) * (relativePermitivity - 1M) + 1M;
+                decimal fullLevelRCx = (emptyLevelCapacity * capacitance - calibrationData.LowCalibrationCapacity) / (calibrationData.HighCalibrationCapacity - calibrationData.LowCalibrationCapacity) * (calibrationData.HighCalibrationCapacityRCx - calibrationData.LowCalibrationCapacityRCx) + calibrationData.LowCalibrationCapacityRCx;
 
 
                 _serialPort.RtsEnable = false;
@@ -691,7 +689,7 @@ namespace Zenvabex.Drivers.CSTIC.DeviceImplementation
                 Thread.Sleep(50);
                 SetWriteAddressInternal(level.SerialNumber, 12);
                 Thread.Sleep(50);
-                WriteWordInternal(level.SerialNumber, (ushort)RCx);
+                WriteWordInternal(level.SerialNumber, (ushort)fullLevelRCx);
             }
             finally
             {
@@ -749,21 +747,21 @@ namespace Zenvabex.Drivers.CSTIC.DeviceImplementation
 
                 _serialPort.ReadExisting();
                 _serialPort.RtsEnable = true;
-                DeviceLevelStatus level1 = ReadLevelInternal();
+                DeviceLevelStatus deviceLevelStatus = ReadLevelInternal();
                 Thread.Sleep(100);
-                CalibrationMemorySection calibrationMemorySection = ReadCalibrationMemorySectionInternal(level1.SerialNumber);
-                decimal adjustedUserReferenceValue = ((level1.Level / (decimal)level) * (calibrationMemorySection.CurrentlyInUseHighLevelUserRCx - calibrationMemorySection.CurrentlyInUseLowLevelUserRCx)) + calibrationMemorySection.CurrentlyInUseLowLevelUserRCx;
+                CalibrationMemorySection calibrationMemorySection = ReadCalibrationMemorySectionInternal(deviceLevelStatus.SerialNumber);
+                decimal adjustedUserReferenceValue = ((deviceLevelStatus.Level / level) * (calibrationMemorySection.CurrentlyInUseHighLevelUserRCx - calibrationMemorySection.CurrentlyInUseLowLevelUserRCx)) + calibrationMemorySection.CurrentlyInUseLowLevelUserRCx;
 
 
                 _serialPort.RtsEnable = false;
                 Thread.Sleep(100);
                 _serialPort.ReadExisting();
                 _serialPort.RtsEnable = true;
-                level1 = ReadLevelInternal();
+                deviceLevelStatus = ReadLevelInternal();
                 Thread.Sleep(50);
-                SetWriteAddressInternal(level1.SerialNumber, 0x0C);
+                SetWriteAddressInternal(deviceLevelStatus.SerialNumber, 0x0C);
                 Thread.Sleep(50);
-                WriteWordInternal(level1.SerialNumber, (ushort)adjustedUserReferenceValue);
+                WriteWordInternal(deviceLevelStatus.SerialNumber, (ushort)adjustedUserReferenceValue);
             }
             finally
             {
@@ -1233,7 +1231,7 @@ namespace Zenvabex.Drivers.CSTIC.DeviceImplementation
                     bytesAnswer.Add((byte)_serialPort.ReadByte());
                 }
 
-                var parsedData = parser.Parse(bytesAnswer);
+                parser.Parse(bytesAnswer);
 
                 Thread.Sleep(250);
             }
@@ -1288,7 +1286,7 @@ namespace Zenvabex.Drivers.CSTIC.DeviceImplementation
                     bytesAnswer.Add((byte)_serialPort.ReadByte());
                 }
 
-                var parsedData = parser.Parse(bytesAnswer);
+                parser.Parse(bytesAnswer);
 
                 Thread.Sleep(250);
             }
@@ -1304,9 +1302,9 @@ namespace Zenvabex.Drivers.CSTIC.DeviceImplementation
             Thread.Sleep(50);
             CalibrationData calibrationData = GetCalibrationData();
             Thread.Sleep(50);
-            decimal rccapacityToEmpty = (decimal)(calibrationData.EmptyLevelRCx - calibrationData.LowCalibrationCapacityRCx) / (decimal)(calibrationData.HighCalibrationCapacityRCx - calibrationData.LowCalibrationCapacityRCx) * (decimal)(calibrationData.HighCalibrationCapacity - calibrationData.LowCalibrationCapacity) + (decimal)calibrationData.LowCalibrationCapacity;
-            decimal rccapacityToFull = (decimal)(calibrationData.FullLevelRCx - calibrationData.LowCalibrationCapacityRCx) / (decimal)(calibrationData.HighCalibrationCapacityRCx - calibrationData.LowCalibrationCapacityRCx) * (decimal)(calibrationData.HighCalibrationCapacity - calibrationData.LowCalibrationCapacity) + (decimal)calibrationData.LowCalibrationCapacity;
-            decimal relativePermitivity = ((decimal)sensorData.Length / (decimal)sensorData.EffectiveLength) * (rccapacityToFull / rccapacityToEmpty - 1M) + 1M;
+            decimal emptyLevelCapacity = (decimal)(calibrationData.EmptyLevelRCx - calibrationData.LowCalibrationCapacityRCx) / (calibrationData.HighCalibrationCapacityRCx - calibrationData.LowCalibrationCapacityRCx) * (calibrationData.HighCalibrationCapacity - calibrationData.LowCalibrationCapacity) + calibrationData.LowCalibrationCapacity;
+            decimal fullLevelCapacity = (decimal)(calibrationData.FullLevelRCx - calibrationData.LowCalibrationCapacityRCx) / (calibrationData.HighCalibrationCapacityRCx - calibrationData.LowCalibrationCapacityRCx) * (calibrationData.HighCalibrationCapacity - calibrationData.LowCalibrationCapacity) + calibrationData.LowCalibrationCapacity;
+            decimal relativePermitivity = ((decimal)sensorData.Length / sensorData.EffectiveLength) * (fullLevelCapacity / emptyLevelCapacity - 1M) + 1M;
             WriteRelativePermitivity(Decimal.Round(relativePermitivity, 2));
             Thread.Sleep(50);
             return relativePermitivity;
@@ -1352,8 +1350,7 @@ namespace Zenvabex.Drivers.CSTIC.DeviceImplementation
 
         private void WriteRelativePermitivity(decimal relativePermitivity)
         {
-            var sensorData = new SensorData();
-            sensorData = GetSensorData();
+            var sensorData = GetSensorData();
 
             Thread.Sleep(100);
             sensorData.RelativePermitivity = relativePermitivity;
@@ -1363,8 +1360,7 @@ namespace Zenvabex.Drivers.CSTIC.DeviceImplementation
 
         private void WriteCapacitance(decimal capacitance)
         {
-            var sensorData = new SensorData();
-            sensorData = GetSensorData();
+            var sensorData = GetSensorData();
 
             Thread.Sleep(100);
             sensorData.Capacitance = capacitance;
@@ -1374,8 +1370,7 @@ namespace Zenvabex.Drivers.CSTIC.DeviceImplementation
 
         private void WriteLength(int length)
         {
-            var sensorData = new SensorData();
-            sensorData = GetSensorData();
+            var sensorData = GetSensorData();
             Thread.Sleep(100);
             sensorData.Length = length;
             WriteSensorData(sensorData);
@@ -1384,8 +1379,7 @@ namespace Zenvabex.Drivers.CSTIC.DeviceImplementation
 
         private void WriteEffectiveLength(int effectiveLength)
         {
-            var sensorData = new SensorData();
-            sensorData = GetSensorData();
+            var sensorData = GetSensorData();
             Thread.Sleep(100);
             sensorData.EffectiveLength = effectiveLength;
             WriteSensorData(sensorData);
