@@ -8,8 +8,7 @@ namespace Zenvabex.Drivers.CSTIC.Models.Commands
     {
         public string Code { get; } = "SH";
 
-        // value is 0x03E8
-        public ushort Value { get; } = ushort.Parse("03E8", System.Globalization.NumberStyles.HexNumber);
+        public ushort Value { get; } = 0x03E8;
 
         public ushort SerialNumber { get; set; }
 

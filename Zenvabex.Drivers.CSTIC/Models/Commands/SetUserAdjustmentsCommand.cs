@@ -8,8 +8,7 @@ namespace Zenvabex.Drivers.CSTIC.Models.Commands
     {
         public string Code { get; } = "SU";
 
-        // value is 0x6400
-        public ushort Value { get; } = ushort.Parse("6400", System.Globalization.NumberStyles.HexNumber);
+        public ushort Value { get; } = 0x6400;
 
         public ushort SerialNumber { get; set; }
 

@@ -20,7 +20,6 @@ namespace Zenvabex.Drivers.CSTIC.Models.Responses
 
         public decimal RelativePermitivity { get; set; }
 
-        private decimal _Delta = 0;
-        public decimal Delta { get => _Delta; set => _Delta = value; }
+        public decimal Delta { get; set; }
     }
 }
