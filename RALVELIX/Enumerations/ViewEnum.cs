@@ -1,9 +1,3 @@
-using System.Security.AccessControl;
-using System.Windows.Controls;
-using RALVELIX.ViewModel;
-using Microsoft.Extensions.DependencyInjection;
-using CommunityToolkit.Mvvm.Input;
-
 namespace RALVELIX.Enumerations;
 public enum ViewEnum
 {

@@ -1,5 +1,4 @@
 using System.Collections.ObjectModel;
-using System.Globalization;
 using System.IO.Ports;
 using System.Linq;
 using System.Reflection;
@@ -830,7 +829,7 @@ public class CalibrationViewModel : ObservableRecipient
 
         // Validation data
         var triesRpValidation = 0;
-        var sensorValidation = new SensorData();
+        SensorData sensorValidation;
         do
         {
             _cstic.WriteSensorData(new SensorData
@@ -1186,9 +1185,6 @@ public class CalibrationViewModel : ObservableRecipient
 
     private void SensorDataUpdate()
     {
-        var numberFormatInfo = new NumberFormatInfo();
-        numberFormatInfo.NumberDecimalSeparator = ".";
-
         var sensorDataToWrite = new SensorData
         {
             RelativePermitivity = _calibrationData.RelativePermittivity,
@@ -1197,7 +1193,7 @@ public class CalibrationViewModel : ObservableRecipient
             Capacitance = _calibrationData.Capacitance
         };
 
-        var sensorDataReaded = new SensorData();
+        SensorData? sensorDataReaded;
 
         var tries = 0;
         do
@@ -1282,9 +1278,6 @@ public class CalibrationViewModel : ObservableRecipient
 
     private void TestNewCapacitance()
     {
-        var numberFormatInfo = new NumberFormatInfo();
-        numberFormatInfo.NumberDecimalSeparator = ".";
-
         var dataToWrite = Math.Round(_cstic!.GetCurrentCapacity(), 2);
 
         var newSensorData = new SensorData()

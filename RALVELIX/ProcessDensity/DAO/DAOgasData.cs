@@ -6,7 +6,7 @@ using RALVELIX.ProcessDensity.Model;
 
 namespace RALVELIX.ProcessDensity.DAO
 {
-    public partial class DAOgasData : IGasData
+    public class DAOgasData : IGasData
     {
         private readonly List<GasData> _lstGasRelation = [
             new GasData(66.4, 0.23, 0.5533, 16.056, -12.05,12.25,250),
