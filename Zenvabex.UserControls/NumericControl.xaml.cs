@@ -121,12 +121,12 @@ namespace Zenvabex.UserControls
         {
             Regex regex = new Regex("[^0-9.-]+");
 
-            var Text1IncludesDot = textbox.Text.Contains(".");
-            var Text1IncludesDash = textbox.Text.Contains("-");
+            var textIncludesDot = textbox.Text.Contains(".");
+            var textIncludesDash = textbox.Text.Contains("-");
 
-            if (!textbox.SelectedText.Contains("-") && (textbox.CaretIndex > 0 || Text1IncludesDash) && e.Text == "-")
+            if (!textbox.SelectedText.Contains("-") && (textbox.CaretIndex > 0 || textIncludesDash) && e.Text == "-")
                 e.Handled = true;
-            else if ((!textbox.SelectedText.Contains(".")) & Text1IncludesDot && e.Text == ".")
+            else if ((!textbox.SelectedText.Contains(".")) & textIncludesDot && e.Text == ".")
                 e.Handled = true;
             else
                 e.Handled = regex.IsMatch(e.Text);
