@@ -1243,6 +1243,7 @@ namespace Zenvabex.Drivers.CSTIC.DeviceImplementation
 
         public void WriteSensorData(SensorData sensorData)
         {
+            CultureInfo callerCulture = Thread.CurrentThread.CurrentCulture, callerUICulture = Thread.CurrentThread.CurrentUICulture;
             try
             {
 
@@ -1293,6 +1294,8 @@ namespace Zenvabex.Drivers.CSTIC.DeviceImplementation
             finally
             {
                 _serialPort.RtsEnable = false;
+                Thread.CurrentThread.CurrentCulture = callerCulture;
+                Thread.CurrentThread.CurrentUICulture = callerUICulture;
             }
         }
 
@@ -1312,6 +1315,7 @@ namespace Zenvabex.Drivers.CSTIC.DeviceImplementation
 
         public void WriteSpecificData(decimal dataToWrite, int index)
         {
+            CultureInfo callerCulture = Thread.CurrentThread.CurrentCulture, callerUICulture = Thread.CurrentThread.CurrentUICulture;
             CultureInfo culture = new CultureInfo("en-US");
             Thread.CurrentThread.CurrentCulture = culture;
             Thread.CurrentThread.CurrentUICulture = culture;
@@ -1345,6 +1349,11 @@ namespace Zenvabex.Drivers.CSTIC.DeviceImplementation
             catch (Exception)
             {
                 throw;
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = callerCulture;
+                Thread.CurrentThread.CurrentUICulture = callerUICulture;
             }
         }
 

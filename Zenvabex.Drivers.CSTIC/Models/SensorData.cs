@@ -1,3 +1,5 @@
+using System.Globalization;
+
 namespace Zenvabex.Drivers.CSTIC.Models
 {
     /// <summary>
@@ -37,8 +39,8 @@ namespace Zenvabex.Drivers.CSTIC.Models
         public string GetSerializedSensorData()
         {
             return "Lt=" + Length.ToString().ToLowerInvariant() + " Leff=" + EffectiveLength.ToString().ToLowerInvariant()
-                 + " Cs=" + Capacitance.ToString().ToLowerInvariant() + "pF Er=" + RelativePermitivity.ToString().ToLowerInvariant()
-                 + " D=" + Delta.ToString().ToLowerInvariant();
+                 + " Cs=" + Capacitance.ToString(CultureInfo.InvariantCulture).ToLowerInvariant() + "pF Er=" + RelativePermitivity.ToString(CultureInfo.InvariantCulture).ToLowerInvariant()
+                 + " D=" + Delta.ToString(CultureInfo.InvariantCulture).ToLowerInvariant();
         }
 
         public override bool Equals(object obj)

@@ -1,3 +1,4 @@
+using System.Globalization;
 using Zenvabex.Drivers.Core.Common.ConnectionHandling;
 using Zenvabex.Drivers.Core.Model;
 using Zenvabex.Drivers.CSTIC.DeviceImplementation;
@@ -62,11 +63,17 @@ public sealed class CsticTests : IDisposable
         Assert.Equal(new SensorData { Length = 500, EffectiveLength = 450, Capacitance = 120M, RelativePermitivity = 1.6M, Delta = 0.5M }, read);
 
         var changed = new SensorData { Length = 600, EffectiveLength = 550, Capacitance = 130.5M, RelativePermitivity = 1.45M, Delta = 0.2M };
+        // A caller whose culture writes decimals with a comma: the device is sent points, and the caller keeps its culture.
+        var callerCulture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        Assert.Equal("Lt=600 Leff=550 Cs=130.5pF Er=1.45 D=0.2", changed.GetSerializedSensorData());
         _cstic.WriteSensorData(changed);
         Assert.Equal(changed, _cstic.GetSensorData());
 
         _cstic.WriteSpecificData(2.5M, 1);
         _cstic.WriteSpecificData(700, 3);
+        Assert.Equal("de-DE", CultureInfo.CurrentCulture.Name);
+        CultureInfo.CurrentCulture = callerCulture;
         Assert.Equal(new SensorData { Length = 700, EffectiveLength = 550, Capacitance = 130.5M, RelativePermitivity = 2.5M, Delta = 0.2M }, _cstic.GetSensorData());
 
         _device.SensorData = "no sensor data";
