@@ -45,6 +45,7 @@ namespace Zenvabex.UserControls
                 }
                 else
                 {
+                    value = "0";
                     this.Value = 0;
                 }
 

@@ -38,6 +38,7 @@ namespace Zenvabex.UserControls
             get { return _valueString; }
             set
             {
+                _valueString = value;
                 double valueToProcess;
                 if (double.TryParse(value, System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture, out valueToProcess))
                 {
@@ -45,10 +46,10 @@ namespace Zenvabex.UserControls
                 }
                 else
                 {
+                    _valueString = "0";
                     this.Value = 0;
                 }
 
-                _valueString = value;
                 this.NotifyPropertyChanged("ValueString");
             }
         }
