@@ -31,6 +31,7 @@ public class InertDataForCalibration : ObservableObject
             _nominalPressureEnum = value;
             _nominalPressure = (int)value;
             OnPropertyChanged(nameof(NominalPressureEnum));
+            OnPropertyChanged(nameof(NominalPressure));
         }
     }
 

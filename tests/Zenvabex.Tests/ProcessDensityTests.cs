@@ -30,10 +30,17 @@ public class ProcessDensityTests
     }
 
     [Fact]
-    public void NominalPressures_AreShownByTheirDescription()
+    public void NominalPressures_AreShownByTheirDescription_AndThePickedOneIsTheNumericPressure()
     {
         var converter = TypeDescriptor.GetConverter(typeof(InertNominalPressureEnum));
 
         Assert.Equal("300", converter.ConvertToString(InertNominalPressureEnum.High));
+
+        var calibration = new InertDataForCalibration();
+        var changed = new List<string?>();
+        calibration.PropertyChanged += (_, e) => changed.Add(e.PropertyName);
+        calibration.NominalPressureEnum = InertNominalPressureEnum.High;
+        Assert.Equal(300, calibration.NominalPressure);
+        Assert.Contains(nameof(InertDataForCalibration.NominalPressure), changed);
     }
 }
