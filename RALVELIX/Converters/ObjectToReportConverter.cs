@@ -249,7 +249,7 @@ public class ObjectToReportConverter : IValueConverter
                 new Run(
                     "Alarm :\t\t" + vm.Inert.MainAlarm.ToString(CultureInfo.InvariantCulture) + " %\n"),
                 new Run(
-                    "Alarm :\t\t" + vm.Inert.PreAlarm.ToString(CultureInfo.InvariantCulture) + " %\n")
+                    "Pre-alarm :\t" + vm.Inert.PreAlarm.ToString(CultureInfo.InvariantCulture) + " %\n")
             }
         });
 
