@@ -562,10 +562,15 @@ public class CalibrationViewModel : ObservableRecipient
             return;
         }
 
-        _cstic.CloseConnection();
-        ConnectionStatusColour = "#FF308CDC";
-
-        _cstic.Dispose();
+        try
+        {
+            _cstic.CloseConnection();
+            ConnectionStatusColour = "#FF308CDC";
+        }
+        finally
+        {
+            _cstic.Dispose();
+        }
         _cstic = null;
 
         _isConnected = false;
@@ -643,10 +648,9 @@ public class CalibrationViewModel : ObservableRecipient
             OnPropertyChanged(nameof(IsLevelVisible));
             OnPropertyChanged(nameof(IsInfoVisible));
         }
-        catch (Exception e)
+        catch (Exception)
         {
-            MessageBox.Show(e.Message, "Error", MessageBoxButton.OK,
-                MessageBoxImage.Error);
+            throw;
         }
     }
 
@@ -781,10 +785,9 @@ public class CalibrationViewModel : ObservableRecipient
         } while (_cstic.GetSensorData().Capacitance != capacitance && tries <= WRITE_TRIES);
         
 
-        if (tries > WRITE_TRIES)
+        if (tries > WRITE_TRIES && _cstic.GetSensorData().Capacitance != capacitance)
         {
-            MessageBox.Show("Impossible to update value. Please Try again.", "Error", MessageBoxButton.OK,
-                MessageBoxImage.Error);
+            throw new ApplicationException("Impossible to update value. Please Try again.");
         }
         Thread.Sleep(100);
         ReadDevice();
@@ -845,10 +848,9 @@ public class CalibrationViewModel : ObservableRecipient
         } while (sensorValidation.RelativePermitivity != Math.Round(relativePermittivity, 2) &&
                  triesRpValidation <= WRITE_TRIES);
 
-        if (triesRpValidation > WRITE_TRIES)
+        if (sensorValidation.RelativePermitivity != Math.Round(relativePermittivity, 2))
         {
-            MessageBox.Show("Impossible to update value. Please Try again.", "Error", MessageBoxButton.OK,
-                MessageBoxImage.Error);
+            throw new ApplicationException("Impossible to update value. Please Try again.");
         }
 
         _cstic.SetAdvancedSettingCount((ushort)(_cstic.GetSettingsData()!.NumberOfAdvancedSettings + 1));
@@ -1204,10 +1206,9 @@ public class CalibrationViewModel : ObservableRecipient
             tries++;
         } while (!sensorDataReaded!.Equals(sensorDataToWrite) && tries <= WRITE_TRIES + 5);
 
-        if (tries > WRITE_TRIES + 5)
+        if (!sensorDataReaded!.Equals(sensorDataToWrite))
         {
-            MessageBox.Show("Impossible to update value. Please Try again.", "Error", MessageBoxButton.OK,
-                MessageBoxImage.Error);
+            throw new ApplicationException("Impossible to update value. Please Try again.");
         }
     }
 
@@ -1238,7 +1239,7 @@ public class CalibrationViewModel : ObservableRecipient
             tries++;
         }
 
-        if (tries >= VALIDATION_GET_TRIES)
+        if (!isEqual)
         {
             throw new ApplicationException("Couldn't update the EEPROM values correctly. Please calibrate again");
         }
@@ -1270,7 +1271,7 @@ public class CalibrationViewModel : ObservableRecipient
             tries++;
         }
 
-        if (tries >= 10)
+        if (!isEqual)
         {
             throw new ApplicationException("Couldn't update the EEPROM values correctly. Please calibrate again");
         }
